@@ -4,7 +4,6 @@ namespace ElleLia.VF.Gods.RitualEffects.Logic
 {
     using ElleLia.Core.Architecture.Data;
     using ElleLia.Helpers;
-    using ElleLia.Services;
     using ElleLia.VF.Abilities.Logic;
     using ElleLia.VF.Agriculture.Logic;
     using ElleLia.VF.Construction.Logic;

@@ -3,7 +3,6 @@ using ElleLia.VF.Gods.Data;
 using ElleLia.VF.Gods.Logic;
 using UnityEngine;
 using ElleLia.VF.Agriculture.Logic;
-using ElleLia.Services;
 using UnityEngine.Localization;
 
 namespace ElleLia.VF.Gods.RitualEffects.Logic

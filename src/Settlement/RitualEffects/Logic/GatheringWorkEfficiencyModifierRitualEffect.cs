@@ -4,7 +4,6 @@ namespace ElleLia.VF.Settlement.RitualEffects.Logic
 {
     using ElleLia.Core.Architecture.Data;
     using ElleLia.Helpers;
-    using ElleLia.Services;
     using ElleLia.VF.Agriculture.Logic;
     using ElleLia.VF.Construction.Logic;
     using ElleLia.VF.Gods.Data;

@@ -3,7 +3,6 @@ using UnityEngine;
 namespace ElleLia.VF.Settlement.RitualEffects.Logic
 {
     using ElleLia.Core.Architecture.Data;
-    using ElleLia.Services;
     using ElleLia.VF.Gods.Data;
     using ElleLia.VF.Gods.Logic;
     using ElleLia.VF.Settlement.Logic;
