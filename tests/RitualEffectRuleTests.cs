@@ -19,7 +19,7 @@ namespace ElleLia.VF.Tests
 {
     /// <summary>
     /// The rules the ritual effects rest on: empty texts, buildings built later, husbandry skipped by
-    /// production, crops multipliers per god and statistic modifiers.
+    /// production, modifiers adding up, crops multipliers per god and statistic modifiers.
     /// </summary>
     public class RitualEffectRuleTests
     {
@@ -77,6 +77,20 @@ namespace ElleLia.VF.Tests
 
             Assert.Equal(1f, l_existing.EfficiencyController.Efficiency);
             Assert.Equal(1f, l_builtLater.EfficiencyController.Efficiency);
+        }
+
+        [Fact]
+        public void ModifiersOfSeveralEffects_AddUp()
+        {
+            FarmshedObjectManager l_farmshed = new FarmshedObjectManager();
+            ConstructionSceneManager l_constructions = new ConstructionSceneManager();
+            l_constructions.Build(l_farmshed);
+            ISceneContainer l_scene = Scene(l_constructions);
+
+            Effect<AgricultureWorkEfficiencyModifierRitualEffect>("_efficiencyModifier", "0.3").Apply(l_scene, God);
+            Effect<AgricultureWorkEfficiencyModifierRitualEffect>("_efficiencyModifier", "0.2").Apply(l_scene, God);
+
+            Assert.Equal(1.5f, l_farmshed.EfficiencyController.Efficiency, 3);
         }
 
         [Fact]
