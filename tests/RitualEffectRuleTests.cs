@@ -49,8 +49,7 @@ namespace ElleLia.VF.Tests
         [MemberData(nameof(ConstructionEffects))]
         public void ConstructionEffect_CoversBuildingsBuiltWhileActiveOnly(IRitualEffect p_effect, Func<object> p_newBuilding, Func<object, float> p_read)
         {
-            ConstructionSceneManager l_constructions = new ConstructionSceneManager();
-            ISceneContainer l_scene = Scene(l_constructions);
+            ISceneContainer l_scene = Built(out ConstructionSceneManager l_constructions);
             p_effect.Apply(l_scene, God);
             object l_whileActive = p_newBuilding();
             l_constructions.Build(l_whileActive);
@@ -68,9 +67,7 @@ namespace ElleLia.VF.Tests
         {
             HusbandryObjectManager l_existing = new HusbandryObjectManager();
             HusbandryObjectManager l_builtLater = new HusbandryObjectManager();
-            ConstructionSceneManager l_constructions = new ConstructionSceneManager();
-            l_constructions.Build(l_existing);
-            ISceneContainer l_scene = Scene(l_constructions);
+            ISceneContainer l_scene = Built(out ConstructionSceneManager l_constructions, l_existing);
 
             Effect<ProductionWorkEfficiencyModifierRitualEffect>("_efficiencyModifier", "0.3").Apply(l_scene, God);
             l_constructions.Build(l_builtLater);
@@ -83,9 +80,7 @@ namespace ElleLia.VF.Tests
         public void ModifiersOfSeveralEffects_AddUp()
         {
             FarmshedObjectManager l_farmshed = new FarmshedObjectManager();
-            ConstructionSceneManager l_constructions = new ConstructionSceneManager();
-            l_constructions.Build(l_farmshed);
-            ISceneContainer l_scene = Scene(l_constructions);
+            ISceneContainer l_scene = Built(out _, l_farmshed);
 
             Effect<AgricultureWorkEfficiencyModifierRitualEffect>("_efficiencyModifier", "0.3").Apply(l_scene, God);
             Effect<AgricultureWorkEfficiencyModifierRitualEffect>("_efficiencyModifier", "0.2").Apply(l_scene, God);

@@ -59,7 +59,7 @@ namespace ElleLia.VF.Tests
             Assert.All(p_values, p_value => Assert.Equal(p_without, p_value(), 3));
         }
 
-        private static ISceneContainer Built(out ConstructionSceneManager p_constructions, params object[] p_implementers)
+        internal static ISceneContainer Built(out ConstructionSceneManager p_constructions, params object[] p_implementers)
         {
             p_constructions = new ConstructionSceneManager();
             foreach (object l_implementer in p_implementers)
