@@ -145,6 +145,7 @@ namespace ElleLia.VF.Tests
             StatisticsObjectManager l_statistics = Statistics();
             AssertBlessing(Effect<PlayerDamageModifierRitualEffect>("_modifier", "{\"_value\":0.2,\"_isPercentage\":true}", "_labelLocalizedText"), Scene(l_statistics),
                 "Blessing 20%", 10f, 12f, () => Read(l_statistics, 196634));
+            Assert.Equal("Blessing 5", Effect<PlayerDamageModifierRitualEffect>("_modifier", "{\"_value\":5}", "_labelLocalizedText").GetLocalizedEffectText());
         }
 
         [Fact]
@@ -162,6 +163,7 @@ namespace ElleLia.VF.Tests
             uint[] l_ids = { 196622, 196624, 196628, 196643 };
             AssertBlessing(Effect<SlowdownPlayerStatDegenerationRitualEffect>("_modifier", "{\"_value\":-0.3}", "_labelLocalizedText"), Scene(l_statistics),
                 "Blessing -30%", 10f, 7f, l_ids.Select(p_id => (Func<float>)(() => Read(l_statistics, p_id))).ToArray());
+            Assert.Equal("Blessing -2", Effect<SlowdownPlayerStatDegenerationRitualEffect>("_modifier", "{\"_value\":-2,\"_isPercentage\":false}", "_labelLocalizedText").GetLocalizedEffectText());
         }
 
         [Fact]

@@ -30,9 +30,8 @@ namespace ElleLia.VF.Gods.RitualEffects.Logic
                 return "-";
             }
 
-            // The value is multiplied by 100 whether or not it is a percentage, so a flat 0.2
-            // shows as "20" and a 0.2 percentage as "20%".
-            string text = Mathf.Round(_modifier.Value * 100).ToString() + (_modifier.IsPercentage ? "%" : "");
+            // A 0.2 percentage shows as "20%" and a flat 5 as "5".
+            string text = (_modifier.IsPercentage ? Mathf.Round(_modifier.Value * 100) : _modifier.Value).ToString() + (_modifier.IsPercentage ? "%" : "");
             return string.Format(_labelLocalizedText.GetLocalizedString(), text);
         }
 

@@ -35,7 +35,7 @@ namespace ElleLia.VF.Gods.RitualEffects.Logic
             }
 
             // A 0.3 percentage modifier shows as "30%".
-            string text = Mathf.Round(_modifier.Value * 100).ToString() + (_modifier.IsPercentage ? "%" : "");
+            string text = (_modifier.IsPercentage ? Mathf.Round(_modifier.Value * 100) : _modifier.Value).ToString() + (_modifier.IsPercentage ? "%" : "");
 
             return string.Format(_labelLocalizedText.GetLocalizedString(), text);
         }
