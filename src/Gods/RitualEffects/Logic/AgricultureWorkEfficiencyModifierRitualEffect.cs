@@ -42,18 +42,18 @@ namespace ElleLia.VF.Gods.RitualEffects.Logic
             // Subscribing to the build event keeps farmsheds built later included; Remove drops it
             // first so none are hooked after removal.
             _constructionSceneManager.OnConstructionBuilt += ConstructionBuiltHandler;
-            foreach (var l_husbandry in _constructionSceneManager.GetWithImplementer<IFarmshedObjectManager>())
+            foreach (var l_farmshed in _constructionSceneManager.GetWithImplementer<IFarmshedObjectManager>())
             {
-                l_husbandry.EfficiencyController.OnGetMultiplyModifiers += GetModifier;
+                l_farmshed.EfficiencyController.OnGetMultiplyModifiers += GetModifier;
             }
         }
 
         public void Remove(ISceneContainer p_sceneContainer, GodDefinitionSO p_selectedGod)
         {
             _constructionSceneManager.OnConstructionBuilt -= ConstructionBuiltHandler;
-            foreach (var l_husbandry in _constructionSceneManager.GetWithImplementer<IFarmshedObjectManager>())
+            foreach (var l_farmshed in _constructionSceneManager.GetWithImplementer<IFarmshedObjectManager>())
             {
-                l_husbandry.EfficiencyController.OnGetMultiplyModifiers -= GetModifier;
+                l_farmshed.EfficiencyController.OnGetMultiplyModifiers -= GetModifier;
             }
         }
 
@@ -62,9 +62,9 @@ namespace ElleLia.VF.Gods.RitualEffects.Logic
         /// </summary>
         private void ConstructionBuiltHandler(IConstruction p_construction)
         {
-            if (p_construction.Implementer is IFarmshedObjectManager husbandry)
+            if (p_construction.Implementer is IFarmshedObjectManager farmshed)
             {
-                husbandry.EfficiencyController.OnGetMultiplyModifiers += GetModifier;
+                farmshed.EfficiencyController.OnGetMultiplyModifiers += GetModifier;
             }
         }
 
