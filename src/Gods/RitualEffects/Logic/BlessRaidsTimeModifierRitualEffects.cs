@@ -101,9 +101,7 @@ namespace ElleLia.VF.Gods.RitualEffects.Logic
             {
                 foreach (ExpeditionController expeditionController in sectorController.Expeditions)
                 {
-                    // The handler is named GetExperienceModifier but returns _silverModifier.
-                    // Remove must unsubscribe this same method.
-                    expeditionController.OnGetSilverRewardMultiplier += GetExperienceModifier;
+                    expeditionController.OnGetSilverRewardMultiplier += GetSilverModifier;
                 }
             }
         }
@@ -114,13 +112,13 @@ namespace ElleLia.VF.Gods.RitualEffects.Logic
             {
                 foreach (ExpeditionController expeditionController in sectorController.Expeditions)
                 {
-                    expeditionController.OnGetSilverRewardMultiplier -= GetExperienceModifier;
+                    expeditionController.OnGetSilverRewardMultiplier -= GetSilverModifier;
                 }
             }
 
         }
 
-        private float GetExperienceModifier() => _silverModifier;
+        private float GetSilverModifier() => _silverModifier;
     }
 
     /// <summary>
