@@ -40,28 +40,28 @@ namespace ElleLia.VF.Settlement.RitualEffects.Logic
             _constructionSceneManager = p_sceneContainer.GetElement<IConstructionSceneManager>();
 
             _constructionSceneManager.OnConstructionBuilt += ConstructionBuiltHandler;
-            foreach (var l_construction in _constructionSceneManager.GetWithImplementer<IProductionBuildingManager>())
+            foreach (var l_productionBuilding in _constructionSceneManager.GetWithImplementer<IProductionBuildingManager>())
             {
                 // Husbandry objects also implement the production interface; skipping them here
                 // keeps this effect from stacking with the husbandry efficiency effect.
-                if (l_construction is IHusbandryObjectManager)
+                if (l_productionBuilding is IHusbandryObjectManager)
                     continue;
                 
-                l_construction.EfficiencyController.OnGetMultiplyModifiers += GetMultiplyModifier;
+                l_productionBuilding.EfficiencyController.OnGetMultiplyModifiers += GetMultiplyModifier;
             }
         }
 
         public void Remove(ISceneContainer p_sceneContainer, GodDefinitionSO p_selectedGod)
         {
             _constructionSceneManager.OnConstructionBuilt -= ConstructionBuiltHandler;
-            foreach (var l_construction in _constructionSceneManager.GetWithImplementer<IProductionBuildingManager>())
+            foreach (var l_productionBuilding in _constructionSceneManager.GetWithImplementer<IProductionBuildingManager>())
             {
                 // The skip must match Apply exactly, or Remove would try to unsubscribe from
                 // buildings it never hooked.
-                if (l_construction is IHusbandryObjectManager)
+                if (l_productionBuilding is IHusbandryObjectManager)
                     continue;
                 
-                l_construction.EfficiencyController.OnGetMultiplyModifiers -= GetMultiplyModifier;
+                l_productionBuilding.EfficiencyController.OnGetMultiplyModifiers -= GetMultiplyModifier;
             }
         }
 
